@@ -1,6 +1,5 @@
 using Game.Bullets;
 using Game.Components;
-using Game.Systems;
 using Game.Weapons;
 using Game.Ship.Enemy;
 using General.AudioManager;

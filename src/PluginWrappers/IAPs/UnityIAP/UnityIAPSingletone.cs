@@ -28,7 +28,7 @@ namespace PluginWrappers.IAPs.UnityIAP
 
         public bool IsInitialized => _controller.IsInitialized;
 
-        public void Initialize(IEnumerable<ShopPurchaseData> sku)
+        public void Initialize(params ShopPurchaseData[] sku)
         {
             // Once IsInitialized is true, later calls are ignored and the product list from the
             // first successful initialization stays in effect.

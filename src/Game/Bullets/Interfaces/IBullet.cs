@@ -1,0 +1,7 @@
+namespace Game.Bullets.Interfaces
+{
+    public interface IBullet
+    {
+        int Damage { get; set; }
+    }
+}

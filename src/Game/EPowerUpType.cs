@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum EPowerUpType
+    {
+        Missiles,
+        Shield,
+        Drones
+    }
+}

@@ -1,0 +1,12 @@
+namespace Game.GameActions.UpdateActions
+{
+    public enum EBossType
+    {
+        None,
+        Skull,
+        Red,
+        Yellow,
+        Pink,
+        Green
+    }
+}

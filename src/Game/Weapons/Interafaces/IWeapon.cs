@@ -1,0 +1,7 @@
+namespace Game.Weapons.Interafaces
+{
+    public interface IWeapon
+    {
+        void Shot();
+    }
+}

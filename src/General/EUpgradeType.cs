@@ -1,0 +1,10 @@
+namespace General
+{
+    public enum EUpgradeType
+    {
+        Blaster,
+        Missiles,
+        Drones,
+        Cricical
+    }
+}

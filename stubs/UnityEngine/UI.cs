@@ -1,0 +1,87 @@
+// Stand-in for Unity UI (UnityEngine.UI, UnityEngine.Events): not the engine; only the members this project calls.
+// Nothing is drawn: widgets keep their state, and the host clicks through onClick.Invoke() or by setting isOn.
+using System;
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+        private Action _calls;
+
+        public void AddListener(Action call) => _calls += call;
+        public void Invoke() => _calls?.Invoke();
+    }
+
+    public class UnityEvent<T0>
+    {
+        private Action<T0> _calls;
+
+        public void AddListener(Action<T0> call) => _calls += call;
+        public void Invoke(T0 arg0) => _calls?.Invoke(arg0);
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>The alpha a UI element is drawn with, on top of its colour's alpha.</summary>
+    public class CanvasRenderer
+    {
+        private float _alpha = 1f;
+
+        public void SetAlpha(float alpha) => _alpha = alpha;
+        public float GetAlpha() => _alpha;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Graphic : MonoBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public CanvasRenderer canvasRenderer { get; } = new CanvasRenderer();
+
+        /// <summary>Nothing is animated here: the target alpha applies at once.</summary>
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasRenderer.SetAlpha(alpha);
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Image : Graphic
+    {
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        public UnityEvent onClick { get; } = new UnityEvent();
+    }
+
+    /// <summary>Setting isOn to a new value calls the onValueChanged listeners, as in Unity.</summary>
+    public class Toggle : Selectable
+    {
+        private bool _isOn = true;
+
+        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
+
+        public bool isOn
+        {
+            get => _isOn;
+            set
+            {
+                if (_isOn == value)
+                    return;
+                _isOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+}
