@@ -105,19 +105,7 @@ namespace Game.Ship.Enemy
 
         public void TakeDamage(int damage)
         {
-            // Chance in percent; with Range(0, 100) inclusive, 0 still crits 1 time in 100 and 99
-            // or more always crits.
-            int criticalChance = PlayerInfo.Instance.GetDamage(EUpgradeType.Cricical) + PlayerInfo.Instance.ShipCriticalBonus;
-            if (UnityEngine.Random.Range(0, 100) <= criticalChance)
-            {
-                if (PlayerInfo.Instance.DisplayCritical)
-                {
-                    GameObject criticaldamageText = PoolsManager.Spawn("CriticalDamage", transform.position + Vector3.up * 0.1f, Quaternion.identity);
-                    criticaldamageText.transform.SetParent(_criticalTextParent);
-                }
-                // A crit of 15 becomes 22 after truncation.
-                damage = (int)(damage * 1.5f);
-            }
+            damage = CriticalDamage(damage, transform, _criticalTextParent);
             
             _hp -= damage;
 
@@ -140,6 +128,29 @@ namespace Game.Ship.Enemy
             {
                 AudioManager.Instance.PlaySound(_impactClip, 0.5f);
             }
+        }
+
+        /// <summary>
+        /// Applies a critical hit by the player's crit chance, showing its text when enabled; bosses
+        /// share it.
+        /// </summary>
+        public static int CriticalDamage(int damage, Transform target, Transform criticalTextParent)
+        {
+            // Chance in percent; with Range(0, 100) inclusive, 0 still crits 1 time in 100 and 99
+            // or more always crits.
+            int criticalChance = PlayerInfo.Instance.GetDamage(EUpgradeType.Cricical) + PlayerInfo.Instance.ShipCriticalBonus;
+            if (UnityEngine.Random.Range(0, 100) <= criticalChance)
+            {
+                if (PlayerInfo.Instance.DisplayCritical)
+                {
+                    GameObject criticaldamageText = PoolsManager.Spawn("CriticalDamage", target.position + Vector3.up * 0.1f, Quaternion.identity);
+                    criticaldamageText.transform.SetParent(criticalTextParent);
+                }
+                // A crit of 15 becomes 22 after truncation.
+                damage = (int)(damage * 1.5f);
+            }
+
+            return damage;
         }
 
         private void Update()

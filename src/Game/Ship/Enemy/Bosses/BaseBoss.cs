@@ -4,7 +4,6 @@ using Game.Components;
 using Game.GameActions.UpdateActions;
 using Game.Level;
 using Game.Ship.General;
-using General;
 using QuickPool;
 using UnityEngine;
 
@@ -103,18 +102,7 @@ namespace Game.Ship.Enemy.Bosses
 
         protected virtual void TakeDamage(int damage)
         {
-            // Crits as for other enemies: chance in percent, damage times 1.5.
-            int criticalChance = PlayerInfo.Instance.GetDamage(EUpgradeType.Cricical) + PlayerInfo.Instance.ShipCriticalBonus;
-            if (UnityEngine.Random.Range(0, 100) <= criticalChance)
-            {
-                if (PlayerInfo.Instance.DisplayCritical)
-                {
-                    GameObject criticalText = PoolsManager.Spawn("CriticalDamage", transform.position + Vector3.up * 0.1f, Quaternion.identity);
-                    criticalText.transform.SetParent(_criticalTextParent);
-                }
-                damage = (int) (damage * 1.5f);
-            }
-
+            damage = LiveController.CriticalDamage(damage, transform, _criticalTextParent);
             _hp -= damage;
 
             if (_hp <= 0)
