@@ -138,7 +138,7 @@ namespace GameScene
                 Wave(level, 1, 5, 0.7f, 6f, false, new[] { -5.5f, 9f, -2f, 5f, 2f, 3f, 4f, 6f, -1f, 7f, -6f, 4f }),
                 Wave(level, 1, 6, 0.6f, 6f, false, new[] { 5.5f, 9f, 2f, 5f, -2f, 3f, -4f, 6f, 1f, 7f, 6f, 4f },
                     new[] { -5.5f, 9f, -2f, 4f, 2f, 2f, 6f, 3f }),
-                Wave(level, 1, 0, 0.5f, 5f, true, new[] { -1.5f, 9f, -1.5f, 3f, -4.5f, 1f, -7f, 2f },
+                Wave(level, 1, 4, 0.5f, 5f, true, new[] { -1.5f, 9f, -1.5f, 3f, -4.5f, 1f, -7f, 2f },
                     new[] { 1.5f, 9f, 1.5f, 3f, 4.5f, 1f, 7f, 2f }, new[] { -3f, 9f, -3f, 4f, -6f, 2f, -8f, 3f },
                     new[] { 3f, 9f, 3f, 4f, 6f, 2f, 8f, 3f }),
                 Wave(level, 2, 8, 0.4f, 7f, false, new[] { 0f, 9f, -3.5f, 5f, 3.5f, 3f, -3.5f, 1f, 0f, 4f, 6f, 6f })
