@@ -63,6 +63,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShotsFiredAtTheScreenEdgeAllGoBackToThePool()
+        {
+            Play();
+            Touch(-4.5f, -6f);
+            Input.SetMouseButton(0, true);
+            Run(3f);
+            Input.SetMouseButton(0, false);
+            Run(1.5f);
+            Assert.Equal(-4.5f, S.Ship.transform.position.x, 3);
+            Assert.NotEmpty(Spawned("Small Shot"));
+            Assert.All(Spawned("Small Shot"), s => Assert.False(s.Go.activeSelf));
+        }
+
+        [Fact]
         public void EnemyHitByShotsLosesHpDiesAtZeroPaysItsRewardAndCountsAKill()
         {
             Play();

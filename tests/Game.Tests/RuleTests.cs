@@ -57,7 +57,7 @@ namespace Game.Tests
             PlayerInfo.Instance.ShipCriticalBonus = critBonus;
             var critText = PoolsManager.Spawn("CriticalDamage", Vector3.zero, Quaternion.identity);
             PoolsManager.Despawn(critText);
-            var boss = PoolsManager.Spawn("RedBoss", new Vector3(0f, 8f, 0f), Quaternion.identity).GetComponent<BaseBoss>();
+            var boss = PoolsManager.Spawn("RedBoss", new Vector3(0f, 6f, 0f), Quaternion.identity).GetComponent<BaseBoss>();
             int died = 0;
             boss.Initialize(30, 50, () => died++);
             Assert.Contains(boss.gameObject, EnemySpawner.Instance.SpawnedEnemies);
