@@ -174,6 +174,7 @@ namespace Game.Tests
             S.CompleteButton.onClick.Invoke();
             Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.LastLoadedScene);
             Assert.Equal(1, PlayerInfo.Instance.GameLevel);
+            Assert.Equal(1, (int)UnityEngine.Analytics.AnalyticsEvent.Sent.Single(e => e.Name == "level_complete").Data["level_index"]);
         }
     }
 }

@@ -262,7 +262,7 @@ namespace Game.GameActions
         /// </summary>
         private void Exit(bool win, EBossType bossType)
         {
-            AnalyticsEvent.LevelComplete(PlayerInfo.Instance.GameLevel - 1, new Dictionary<string, object>
+            AnalyticsEvent.LevelComplete(PlayerInfo.Instance.GameLevel - (win ? 1 : 0), new Dictionary<string, object>
             {
                 ["result"] = win,
                 ["shipName"] = PlayerInfo.Instance.CurrentShip,
