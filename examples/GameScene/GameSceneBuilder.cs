@@ -316,8 +316,11 @@ namespace GameScene
             var enemy = Root(name, "Enemy");
             enemy.AddComponent<SpriteRenderer>();
             enemy.AddComponent<CircleCollider2D>().radius = radius;
+            var hpBar = Child("HpBar", enemy);
+            hpBar.AddComponent<SpriteRenderer>();
+            hpBar.transform.localScale = new Vector3(1f, 0.1f, 1f);
             Set(enemy.AddComponent<LiveController>(), ("_exposionClips", new[] { Clip("Explosion") }),
-                ("_impactClip", Clip("Impact")));
+                ("_impactClip", Clip("Impact")), ("_hpBar", hpBar.transform));
             enemy.AddComponent<WavePathMove>();
             Set(enemy.AddComponent<EnemyShooting>(), ("_shotPoint", Child("ShotPoint", enemy, 0f, 0.5f).transform));
             return enemy;
@@ -342,7 +345,12 @@ namespace GameScene
             return go;
         }
 
-        private static Button ButtonChild(string name, GameObject parent) => Child(name, parent).AddComponent<Button>();
+        private static Button ButtonChild(string name, GameObject parent)
+        {
+            var button = Child(name, parent).AddComponent<Button>();
+            Set(button.gameObject.AddComponent<ButtonUiSound>(), ("_soundOnClick", Clip("Click")));
+            return button;
+        }
 
         private static AudioClip Clip(string name) => new AudioClip { name = name };
 

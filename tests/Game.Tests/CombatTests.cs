@@ -88,6 +88,9 @@ namespace Game.Tests
             Run(0.25f);
             Assert.Equal(2, Spawned("Small Shot").Count(s => !s.Go.activeSelf));
             Assert.True(enemy.activeSelf);
+            var bar = enemy.transform.Find("HpBar");
+            Assert.InRange(bar.localScale.x, 0.43f, 0.9f);
+            Assert.True(Vector3.Distance(enemy.transform.position + Vector3.up * 0.6f, bar.position) < 0.01f);
             Assert.Equal(0, PlayerInfo.Instance.GameSoft);
 
             Input.SetMouseButton(0, true);

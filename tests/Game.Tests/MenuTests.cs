@@ -129,7 +129,9 @@ namespace Game.Tests
 
             Assert.Equal(on, AudioSource.PlayOneShotCount > 0);
             Assert.Equal(on, AudioManager.Instance.MusicState);
+            int played = AudioSource.PlayOneShotCount;
             scene.OpenSettingsButton.onClick.Invoke();
+            Assert.Equal(on ? 1 : 0, AudioSource.PlayOneShotCount - played);
             scene.MusicToggle.isOn = !on;
             Assert.Equal(!on, AudioManager.Instance.MusicState);
         }
