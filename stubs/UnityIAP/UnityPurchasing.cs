@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): not the SDK; a billing service that answers unpaid.
 // Initialization succeeds with the registered products, every purchase fails, restore finds nothing,
-// no prices are known. Only a test's own call to ConfirmPurchaseForTest reports a purchase as paid.
+// no prices are known. Only a test's own call to ConfirmPurchaseForTest marks a registered product as
+// paid for its next purchase, which the store then confirms through the listener's ProcessPurchase.
 using System;
 using System.Collections.Generic;
 
@@ -155,13 +156,13 @@ namespace UnityEngine.Purchasing
         }
 
         /// <summary>
-        /// For tests only: reports the registered product as paid through the listener's ProcessPurchase.
+        /// For tests only: marks the registered product as paid for its next purchase.
         /// </summary>
         public static void ConfirmPurchaseForTest(string productId)
         {
-            var product = _store?.products.WithID(productId)
+            _ = _store?.products.WithID(productId)
                 ?? throw new ArgumentException($"Unity IAP stand-in: no registered product \"{productId}\"");
-            _listener.ProcessPurchase(new PurchaseEventArgs(product));
+            _store.PaidProductId = productId;
         }
 
         private class Store : IStoreController, IExtensionProvider, IAppleExtensions
@@ -173,9 +174,18 @@ namespace UnityEngine.Purchasing
 
             public ProductCollection products { get; }
 
+            public string PaidProductId { get; set; }
+
             public void InitiatePurchase(string productId)
             {
                 var product = products.WithID(productId);
+                if (productId == PaidProductId)
+                {
+                    PaidProductId = null;
+                    _listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    return;
+                }
+
                 _listener.OnPurchaseFailed(product,
                     product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
             }

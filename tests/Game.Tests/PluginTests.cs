@@ -86,7 +86,11 @@ namespace Game.Tests
             Assert.Equal("iap_buyed", AnalyticsEvent.Sent.Last().Name);
 
             UnityPurchasing.ConfirmPurchaseForTest("credits_doubler");
+            int sent = AnalyticsEvent.Sent.Count;
+            store.Purchase("credits_doubler", r => result = r);
+            Assert.True(result);
             Assert.True(PlayerInfo.Instance.CredisDoubler);
+            Assert.Equal("iap_buyed", Assert.Single(AnalyticsEvent.Sent.Skip(sent)).Name);
         }
 
         [Fact]
