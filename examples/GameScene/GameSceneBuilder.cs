@@ -41,7 +41,6 @@ namespace GameScene
         public Transform InfoParent;
         public EnemySpawner EnemySpawner;
         public PowerUpSpawner PowerUpSpawner;
-        public GameActionsManager GameActions;
     }
 
     /// <summary>
@@ -162,7 +161,7 @@ namespace GameScene
             s.Ship.transform.SetParent(loader.transform);
             var shipLoader = Set(loader.AddComponent<GameShipLoader>(),
                 ("_ships", new[] { new GameShip { Name = "Harpy", Ship = s.Ship, CriticalBonus = 2, CatchBonus = 10 } }));
-            s.GameActions = Set(loader.AddComponent<GameActionsManager>(), ("_gameShipLoader", shipLoader),
+            Set(loader.AddComponent<GameActionsManager>(), ("_gameShipLoader", shipLoader),
                 ("_beginLevelTextShower", introShower), ("_enemySpawner", s.EnemySpawner),
                 ("_powerUpSpawner", s.PowerUpSpawner), ("_endGameWindow", endGameWindow),
                 ("_infoMessages", infoMessages), ("_stageEndAudioClip", Clip("StageEnd")));

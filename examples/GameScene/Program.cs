@@ -20,12 +20,13 @@ namespace GameScene
         private const float FrameTime = 1f / 30f;
         private const float TimeBound = 600f;
 
-        private static bool _bannerShown;
+        private static bool _bannerShown, _stopped;
 
+        /// <summary>Exits 1 when a stage was stopped by the time bound.</summary>
         public static int Main(string[] args)
         {
             Run(args, Console.Out);
-            return 0;
+            return _stopped ? 1 : 0;
         }
 
         public static void Run(string[] args, TextWriter output)
@@ -80,6 +81,7 @@ namespace GameScene
                 if (Time.time - start > TimeBound)
                 {
                     Print("Stopped: the stage did not end within the time bound");
+                    _stopped = true;
                     return;
                 }
 

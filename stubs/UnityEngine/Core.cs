@@ -91,7 +91,6 @@ namespace UnityEngine
         public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => _components.FirstOrDefault(type.IsInstanceOfType);
         public Component[] GetComponents(Type type) => _components.Where(type.IsInstanceOfType).ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         /// <summary>This object and its descendants active in hierarchy, depth first.</summary>
         public T[] GetComponentsInChildren<T>()
@@ -123,7 +122,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
 
@@ -163,12 +161,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine._done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in Engine._routines.Where(c => ReferenceEquals(c._owner, this)))
@@ -176,19 +168,18 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A running routine: a stack of nested enumerators and what it waits for.</summary>
+    /// <summary>A running routine and when it wakes.</summary>
     public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator _routine;
         internal float _wakeAt;
-        internal Coroutine _waitFor;
         internal bool _done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _stack.Push(root);
+            _routine = routine;
         }
     }
 

@@ -23,13 +23,12 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
-    /// <summary>The alpha a UI element is drawn with, on top of its colour's alpha.</summary>
+    /// <summary>Draws a UI element; nothing is drawn here, so the alpha it is given is not kept.</summary>
     public class CanvasRenderer
     {
-        private float _alpha = 1f;
-
-        public void SetAlpha(float alpha) => _alpha = alpha;
-        public float GetAlpha() => _alpha;
+        public void SetAlpha(float alpha)
+        {
+        }
     }
 }
 

@@ -34,8 +34,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; internal set; }
-
-        public ProductType type { get; internal set; }
     }
 
     public class ProductMetadata
@@ -134,7 +132,6 @@ namespace UnityEngine.Purchasing
         {
             var product = new Product();
             product.definition.id = id;
-            product.definition.type = type;
             Products.Add(product);
             return this;
         }

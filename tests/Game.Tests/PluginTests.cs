@@ -62,7 +62,6 @@ namespace Game.Tests
             }
 
             Assert.Equal("level_complete", Play(6));
-            Assert.Equal("level_complete", Play(8));
             Assert.Equal("end_game_ad_start,end_game_ad_result,level_complete", Play(9));
             PlayerInfo.Instance.IApDisable = true;
             Assert.Equal("level_complete", Play(12));

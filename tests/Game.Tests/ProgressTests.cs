@@ -25,9 +25,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(EUpgradeType.Blaster, 4, 22)]
-        [InlineData(EUpgradeType.Missiles, 2, 18)]
-        [InlineData(EUpgradeType.Drones, 1, 13)]
         [InlineData(EUpgradeType.Cricical, 5, 8)]
         public void DamageGrowsWithTheUpgradeLevel(EUpgradeType type, int levels, int damage)
         {

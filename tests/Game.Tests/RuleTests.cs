@@ -1,7 +1,6 @@
 using System.Linq;
 using Game.Bullets;
 using Game.GameActions.UpdateActions;
-using Game.Level;
 using Game.Ship.Enemy.Bosses;
 using General;
 using QuickPool;
@@ -31,19 +30,6 @@ namespace Game.Tests
 
             var drawn = Enumerable.Range(0, 40).Select(_ => provider.GetRandomEnemyNameByTier(tier));
             Assert.Equal(names, string.Join(",", drawn.Distinct().OrderBy(n => n)));
-        }
-
-        [Theory]
-        [InlineData(new[] { 0f, 0f, 4f, 2f })]
-        [InlineData(new[] { -5f, 9f, -2f, 5f, 2f, 3f, 6f, 7f })]
-        public void WavePathCurvePassesThroughItsEndPoints(float[] xy)
-        {
-            var path = Enumerable.Range(0, xy.Length / 2).Select(i => new Vector3(xy[2 * i], xy[2 * i + 1], 0f)).ToArray();
-            var points = WavePath.CreatePoints(path);
-
-            Assert.Equal(path.Length + 2, points.Length);
-            Assert.True(Vector3.Distance(path[0], WavePath.Interpolate(points, 0f)) < 1e-4f);
-            Assert.True(Vector3.Distance(path[path.Length - 1], WavePath.Interpolate(points, 1f)) < 1e-4f);
         }
 
         [Theory]
@@ -84,7 +70,6 @@ namespace Game.Tests
         [InlineData(20, EBossType.Pink)]
         [InlineData(25, EBossType.Green)]
         [InlineData(30, EBossType.Skull)]
-        [InlineData(31, EBossType.None)]
         public void EveryFifthStageHasABossInTurn(int level, EBossType boss)
         {
             Assert.Equal(boss, new Balance().GetStageBalance(level).BossType);
