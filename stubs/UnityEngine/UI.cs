@@ -4,11 +4,14 @@ using System;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
+
     public class UnityEvent
     {
-        private Action _calls;
+        private UnityAction _calls;
 
-        public void AddListener(Action call) => _calls += call;
+        public void AddListener(UnityAction call) => _calls += call;
+        public void RemoveListener(UnityAction call) => _calls -= call;
         public void Invoke() => _calls?.Invoke();
     }
 

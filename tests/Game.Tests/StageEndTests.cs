@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Game.UI;
 using General;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -32,6 +34,23 @@ namespace Game.Tests
             Assert.Equal((0, 0), (PlayerInfo.Instance.GameSoft, PlayerInfo.Instance.EnemyKilled));
             var sent = AnalyticsEvent.Sent.Single(e => e.Name == "level_complete").Data;
             Assert.Equal((1, true, 560), ((int)sent["level_index"], (bool)sent["result"], (int)sent["reward"]));
+        }
+
+        [Fact]
+        public void WindowShownAgainRunsOnlyTheNewestCallbacksAndKeepsTheClickSound()
+        {
+            Play();
+            var window = S.CompleteWindow.GetComponent<EndGameWindow>();
+            var calls = new List<string>();
+            window.ShowFailStageWindow(0, () => calls.Add("failed"));
+            window.ShowCompleteStageWindow(0, true, doubled => calls.Add($"first {doubled}"));
+            window.ShowCompleteStageWindow(0, true, doubled => calls.Add($"second {doubled}"));
+            int played = AudioSource.PlayOneShotCount;
+            S.CompleteButton.onClick.Invoke();
+            S.DoubleButton.onClick.Invoke();
+
+            Assert.Equal(new[] { "second False", "second True" }, calls);
+            Assert.Equal(2, AudioSource.PlayOneShotCount - played);
         }
     }
 }

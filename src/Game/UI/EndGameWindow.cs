@@ -1,6 +1,7 @@
 using System;
 using Menu.UI;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using General;
 using PluginWrappers.Localization.Controller;
@@ -21,6 +22,11 @@ public class EndGameWindow : MonoBehaviour {
 	[SerializeField]
 	private Button _doubleButton;
 
+	// The listeners added at the last showing, removed at the next so that one click runs only
+	// the newest callback; other listeners on the buttons, such as their click sound, stay.
+	private UnityAction _completeListener = () => { };
+	private UnityAction _doubleListener = () => { };
+
     public void ShowFailStageWindow(int reward, Action onAction)
     {
         // The same "CompleteWindow" is used for both failure and completion; only texts and
@@ -34,12 +40,12 @@ public class EndGameWindow : MonoBehaviour {
 		// A failed stage never offers the double reward.
 		_doubleButton.gameObject.SetActive(false);
 
-		// Listeners are added on every call and never removed, so showing the window twice makes
-		// one click run the callback twice.
-		_completeButton.onClick.AddListener(() =>
+		_completeButton.onClick.RemoveListener(_completeListener);
+		_completeListener = () =>
 		{
 			onAction?.Invoke();
-		});
+		};
+		_completeButton.onClick.AddListener(_completeListener);
     }
 
 	public void ShowCompleteStageWindow(int reward, bool showDouble, Action<bool> onAction)
@@ -52,15 +58,19 @@ public class EndGameWindow : MonoBehaviour {
 
 		// When the double offer is hidden, its listener is still attached but cannot be clicked.
 		_doubleButton.gameObject.SetActive(showDouble);
-		_doubleButton.onClick.AddListener(() =>
+		_doubleButton.onClick.RemoveListener(_doubleListener);
+		_doubleListener = () =>
 		{
 			onAction(true);
-		});
+		};
+		_doubleButton.onClick.AddListener(_doubleListener);
 
-		_completeButton.onClick.AddListener(()=>
+		_completeButton.onClick.RemoveListener(_completeListener);
+		_completeListener = ()=>
 		{
 			onAction(false);
-		});
+		};
+		_completeButton.onClick.AddListener(_completeListener);
 	}
 
 

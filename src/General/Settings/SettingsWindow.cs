@@ -51,12 +51,11 @@ namespace General.Settings
             {
                 PlayerInfo.Instance.Music = value;
 
-                // This call is not null-checked, unlike the click below, so it needs an
-                // AudioManager present.
-                AudioManager.AudioManager.Instance.SetMusicState(value);
-
                 if (AudioManager.AudioManager.Instance != null)
+                {
+                    AudioManager.AudioManager.Instance.SetMusicState(value);
                     AudioManager.AudioManager.Instance.PlaySound(_clickSound, 1f);
+                }
             });
 
             _cameraShakeToggle.onValueChanged.AddListener((bool value) =>

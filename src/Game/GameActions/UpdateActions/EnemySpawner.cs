@@ -69,7 +69,7 @@ namespace Game.GameActions.UpdateActions
             }
             
             // The total counted over all waves is the denominator for the progress percentage.
-            _stageEnemyCount = _wavePaths.Sum(w => w.ShipCount);
+            _stageEnemyCount = _wavePaths.Sum(w => w.PathChildsIsPool ? w.ChildPaths.Length : w.ShipCount);
         }
 
         public void UnRegisterEnemy(GameObject obj)
@@ -90,7 +90,7 @@ namespace Game.GameActions.UpdateActions
 
             // With a single wave, or none, progress jumps to 100 at once; otherwise it is
             // spawned/total × 100. For example, 15 of 60 gives 25.
-            float p = _wavePaths.Count > 1f ? (float) _stageEnemySpawnedCount / _stageEnemyCount * 100f : 100F;
+            float p = _stageBalance.WaveCount > 1f ? (float) _stageEnemySpawnedCount / _stageEnemyCount * 100f : 100F;
             
             // The displayed value climbs toward the target at 3.5 points per second, so it moves
             // smoothly rather than in jumps.

@@ -49,6 +49,10 @@ namespace Game.GameActions.UpdateActions
             {
                 _timer = _spawnDelay;
 
+                // Below a chance of 100 a countdown may end without a power-up; the next one starts.
+                if (_spawnChance < 100f && Random.Range(0f, 100f) >= _spawnChance)
+                    return;
+
                 EPowerUpType powerUpType = GetFreePowerUpType();
                 string prefabName = $"PowerUp_{powerUpType}";
                 Vector3 position = GetPosition();

@@ -30,7 +30,7 @@ namespace Game.Weapons.Drone
 		private void OnEnable()
 		{
 			// A random start phase staggers drones so they do not all fire on the same frame.
-			_lastShootTimer = Random.Range(0f, Cooldown);
+			_lastShootTimer = Time.time + Random.Range(0f, Cooldown);
 		}
 
 		public override void CustomUpdate()

@@ -119,9 +119,8 @@ namespace Game.Ship.Enemy.Bosses
                     angle += offset;
                     _bombs.Add(bomb);
                 }
+                AudioManager.Instance.PlaySound(_shotSound, 0.5f);
             }
-            // Plays even when paused, though no bombs were spawned.
-            AudioManager.Instance.PlaySound(_shotSound, 0.5f);
         }
 
         /// <summary>
@@ -130,6 +129,13 @@ namespace Game.Ship.Enemy.Bosses
         /// </summary>
         private void AttackThree()
         {
+            // A paused game skips the burst, as it does the volleys; its bombs are let go.
+            if (GameMode.Instance.GameState == GameState.Pause)
+            {
+                _bombs.Clear();
+                return;
+            }
+
             foreach (var bomb in _bombs)
             {
                 // Bombs already despawned or exploded are skipped; pooled objects may be inactive
