@@ -105,7 +105,7 @@ namespace General
 
                 case EUpgradeType.Missiles:
                     // Missiles start from 12 instead of BaseDamage: level 2 gives 18.
-                    return (int)(12 + (GetUpgradeLevel(upgradeType) * 3));
+                    return 12 + (GetUpgradeLevel(upgradeType) * 3);
 
                 case EUpgradeType.Drones:
                     return (int)(BaseDamage + (GetUpgradeLevel(upgradeType) * 3));

@@ -243,10 +243,10 @@ namespace Game.GameActions
         /// </summary>
         private int CalculateReward()
         {
-            float shipCatchBonus = (int) ((float) PlayerInfo.Instance.GameSoft / 100 *
-                                          (float) PlayerInfo.Instance.ShipCatchBonus);
+            int shipCatchBonus = (int) ((float) PlayerInfo.Instance.GameSoft / 100 *
+                                        PlayerInfo.Instance.ShipCatchBonus);
             
-            int result = PlayerInfo.Instance.GameSoft + (int)shipCatchBonus;
+            int result = PlayerInfo.Instance.GameSoft + shipCatchBonus;
             
             if (PlayerInfo.Instance.CredisDoubler)
             {
