@@ -57,10 +57,8 @@ namespace Game.Weapons
 		{
             // Unlike the drone, this search includes inactive or null entries and has no height
             // filter.
-            var enemy = EnemySpawner.Instance.SpawnedEnemies.OrderBy(t => Vector3.Distance(transform.position, t.transform.position))
+            return EnemySpawner.Instance.SpawnedEnemies.OrderBy(t => Vector3.Distance(transform.position, t.transform.position))
 															.FirstOrDefault();
-
-			return enemy;
 		}
 
 	}

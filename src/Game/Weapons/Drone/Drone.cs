@@ -75,10 +75,8 @@ namespace Game.Weapons.Drone
 
             // Picks the nearest active enemy at least 0.5 units above the ship, so drones never
             // aim below or beside the player.
-            var enemy = EnemySpawner.Instance.SpawnedEnemies.OrderBy(t => Vector3.Distance(transform.position, t.transform.position))
+            return EnemySpawner.Instance.SpawnedEnemies.OrderBy(t => Vector3.Distance(transform.position, t.transform.position))
 														  .FirstOrDefault(t => t != null && t.activeSelf && t.transform.position.y > playerTransform.position.y + 0.5f);
-
-			return enemy;
 		}
 
 		private Quaternion GetRotation(GameObject target)
