@@ -17,7 +17,7 @@ namespace Game.Ship.Player
         /// <summary>
         /// Changeable cap via SetMaxYPosition; the constant MaxYPosition keeps 3.
         /// </summary>
-        private float _maxYPosition = 3f;
+        private float _maxYPosition = MaxYPosition;
 
         private const float MaxYPosition = 3f; 
         
