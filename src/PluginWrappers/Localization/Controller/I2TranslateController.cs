@@ -50,19 +50,19 @@ namespace PluginWrappers.Localization.Controller
 
         public void SetLanguage(SystemLanguage language)
         {
-            var _language = FromSystemLanguage(language);
+            var languageName = FromSystemLanguage(language);
             // Listeners hear only real changes, so setting the current language again raises
             // nothing.
-            if (LocalizationManager.CurrentLanguage != _language)
+            if (LocalizationManager.CurrentLanguage != languageName)
             {
-                LocalizationManager.CurrentLanguage = _language;
+                LocalizationManager.CurrentLanguage = languageName;
                 OnLanguageChange?.Invoke();
             }
 
             // Saved even when I2 already had this language, for example when the device language
             // matches on first launch.
-            if (PlayerInfo.Instance.Language != _language)
-                PlayerInfo.Instance.Language = _language;
+            if (PlayerInfo.Instance.Language != languageName)
+                PlayerInfo.Instance.Language = languageName;
         }
 
         public void SetLanguage(string language)
