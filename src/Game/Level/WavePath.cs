@@ -20,6 +20,11 @@ namespace Game.Level
         public bool PathChildsIsPool;
         public WaveChildPath[] ChildPaths;
 
+        /// <summary>
+        /// Ships the wave spawns: one per child path when PathChildsIsPool, otherwise ShipCount.
+        /// </summary>
+        public int SpawnCount => PathChildsIsPool ? ChildPaths.Length : ShipCount;
+
         private int _nextChildIndex;
 
         public void Initialize()

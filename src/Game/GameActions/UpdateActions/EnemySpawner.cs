@@ -69,7 +69,7 @@ namespace Game.GameActions.UpdateActions
             }
             
             // The total counted over all waves is the denominator for the progress percentage.
-            _stageEnemyCount = _wavePaths.Sum(w => w.PathChildsIsPool ? w.ChildPaths.Length : w.ShipCount);
+            _stageEnemyCount = _wavePaths.Sum(w => w.SpawnCount);
         }
 
         public void UnRegisterEnemy(GameObject obj)
@@ -110,7 +110,7 @@ namespace Game.GameActions.UpdateActions
                     
                     // A pooled-child path spawns one ship per child path; otherwise the wave
                     // spawns ShipCount ships.
-                    _currentWaveEnemyCount = _currentWavePath.PathChildsIsPool ? _currentWavePath.ChildPaths.Length : _currentWavePath.ShipCount;
+                    _currentWaveEnemyCount = _currentWavePath.SpawnCount;
                     
                     _currentWaveTimer = _currentWavePath.TimeBetween;
                 }
